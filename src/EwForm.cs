@@ -134,6 +134,7 @@ namespace EdgeWrite.Desktop
 
             TopMost = _o.Topmost;
             _ew.DisableModes = _o.NoModes;
+            _ew.DisableAccents = _o.NoAccents;
             MainFormQueryTaskbar = _o.Taskbar;
 
             Size = new Size(_o.Radius * 3, _o.Radius * 3);
