@@ -40,7 +40,7 @@ namespace EdgeWrite.Desktop
 			// nothing of its own to show
 			FormBorderStyle = FormBorderStyle.None;
 			StartPosition = FormStartPosition.Manual;
-			Location = Point.Empty;
+			Location = new Point( -32000, -32000 );
 			Size = new Size( 1, 1 );
 			Text = "EwDesktop";
 
@@ -54,6 +54,7 @@ namespace EdgeWrite.Desktop
 		{
 			base.OnLoad( e );
 			_ewForm.Owner = this;
+			_ewForm.AutoScale = false; // its size comes from the radius, not from the font
 			_ewForm.Show();
 		}
 

@@ -72,7 +72,7 @@ namespace EdgeWrite.Desktop
 				string word = _ew.WordAt( (EwRegion)corner );
 				if( word != null )
 				{
-					bool locked = _ew.AreWordsLocked && _ew.LastCorner == (EwRegion)corner;
+					bool locked = _ew.IsWordChosen && _ew.LastCorner == (EwRegion)corner;
 					DrawCentered( g, word, WordFont, locked ? LockedWordColor : UnlockedWordColor, _ew.GetDeflatedCorner( (EwRegion)corner ).Centroid );
 				}
 			}

@@ -268,6 +268,7 @@ namespace EdgeWrite.Desktop
 		private Dictionary<string, int> _vocabulary; // word to frequency; null while stopped
 		private string _word = "";                   // the word being written
 		private string[] _words = new string[0];     // its completions, most frequent first
+		private bool _wordsLocked;                   // the stroke began in a corner holding a word
 
 		public Recognizer()
 		{
@@ -345,6 +346,8 @@ namespace EdgeWrite.Desktop
 			EwRegion last = LastCorner;
 			if( corner == last && ( _locked & corner ) != 0 )
 				return;
+			if( !HasCorners )
+				_wordsLocked = ( _mode == EwMode.Normal && WordAt( corner ) != null );
 			_sequence = ( _sequence << 4 ) | (ulong)corner;
 			_lastPoint = GetDeflatedCorner( corner ).Centroid;
 
@@ -366,6 +369,7 @@ namespace EdgeWrite.Desktop
 		{
 			_sequence = 0;
 			_scrolling = false;
+			_wordsLocked = false;
 			_mode = EwMode.Normal;
 		}
 
@@ -452,7 +456,7 @@ namespace EdgeWrite.Desktop
 		{
 			long start = TimeEx.NowTicks;
 			EwResult result;
-			if( AreWordsLocked )
+			if( IsWordChosen )
 			{
 				string word = WordAt( LastCorner );
 				if( sendKeys ) SendKeys.SendWait( Escape( word.Substring( _word.Length ) ) + " " );
@@ -485,6 +489,7 @@ namespace EdgeWrite.Desktop
 			_logger.AddRecognition( result.Entry, result.Sequence, result.Retried, result.Produced, TimeEx.NowTicks - start );
 			_sequence = 0;
 			_scrolling = false;
+			_wordsLocked = false;
 			return result;
 		}
 
@@ -564,11 +569,19 @@ namespace EdgeWrite.Desktop
 		public bool IsWordEngineStarted { get { return _vocabulary != null; } }
 
 		/// <summary>
-		/// In normal mode, a stroke whose only corner holds a word locks that word.
+		/// In normal mode, a stroke that begins in a corner holding a word locks the words: its
+		/// corners are not tracked for slips and its dwell is longer. While the stroke is that
+		/// one corner, the dwell completes the word; moving on to another corner unlocks the
+		/// word, and the stroke goes on as a character.
 		/// </summary>
 		public bool AreWordsLocked
 		{
-			get { return _mode == EwMode.Normal && HasCorners && ( _sequence >> 4 ) == 0 && WordAt( LastCorner ) != null; }
+			get { return _wordsLocked; }
+		}
+
+		internal bool IsWordChosen
+		{
+			get { return _wordsLocked && ( _sequence >> 4 ) == 0; }
 		}
 
 		/// <summary>

@@ -144,9 +144,14 @@ namespace WobbrockLib.Devices
 			}
 		}
 
+		/// <summary>
+		/// Plays the WAV data; not where there is no sound device, as Mono's SoundPlayer then
+		/// spins for ever in a thread of its own.
+		/// </summary>
 		public static void PlaySound( byte[] sound )
 		{
-			new SoundPlayer( new MemoryStream( sound ) ).Play();
+			if( Directory.Exists( "/dev/snd" ) )
+				new SoundPlayer( new MemoryStream( sound ) ).Play();
 		}
 	}
 }

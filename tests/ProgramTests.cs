@@ -58,7 +58,7 @@ namespace EdgeWrite.Desktop.Tests
 
 		void SetOptions( Action<Form> edit, string button = "OK" )
 		{
-			Reach.Answer( () => Reach.Click( _ewf, "Options" ), f =>
+			Reach.Answer( () => Reach.Click( _ewf, "Options" ), "Options", f =>
 			{
 				edit( f );
 				( (Button)f.Controls[button] ).PerformClick();
@@ -121,7 +121,7 @@ namespace EdgeWrite.Desktop.Tests
 		{
 			string text = null;
 			Image icon = null;
-			Reach.Answer( () => Reach.Click( _ewf, "About" ), f =>
+			Reach.Answer( () => Reach.Click( _ewf, "About" ), "About", f =>
 			{
 				text = f.Controls["Info"].Text;
 				icon = ( (PictureBox)f.Controls["Picture"] ).Image;
@@ -219,7 +219,7 @@ namespace EdgeWrite.Desktop.Tests
 		public void UnwritableLogFolderShowsTheErrorAndLoggingStaysOff()
 		{
 			string title = null;
-			Reach.Answer( () => SetOptions( f => { Set( f, "ActivateLogs", true ); Set( f, "LogFolder", "/proc/none" ); } ), f =>
+			Reach.Answer( () => SetOptions( f => { Set( f, "ActivateLogs", true ); Set( f, "LogFolder", "/proc/none" ); } ), "Log Error", f =>
 			{
 				title = f.Text;
 				f.Close();

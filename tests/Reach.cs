@@ -42,14 +42,14 @@ namespace EdgeWrite.Desktop.Tests
 		/// <summary>
 		/// Runs open, which shows a modal dialog, and hands the dialog to answer once it is up.
 		/// </summary>
-		public static void Answer( Action open, Action<Form> answer )
+		public static void Answer( Action open, string title, Action<Form> answer )
 		{
 			using( System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer() )
 			{
 				timer.Interval = 100;
 				timer.Tick += delegate
 				{
-					Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault( f => f.Modal && f.Visible );
+					Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault( f => f.Modal && f.Visible && f.Text == title );
 					if( dialog != null )
 					{
 						timer.Stop();

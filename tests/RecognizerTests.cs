@@ -185,11 +185,8 @@ namespace EdgeWrite.Desktop.Tests
 			Write( NW, NE, SE );           // t
 			_ew.AddCorner( NW );           // the word there locks...
 			Assert.IsTrue( _ew.AreWordsLocked );
-			_ew.AddCorner( SW );           // ...and moving on unlocks
-			Assert.IsFalse( _ew.AreWordsLocked );
-			_ew.AddCorner( NE );
-			_ew.AddCorner( SE );           // h
-			Write();
+			_ew.AddCorner( SW );           // ...and moving on unlocks it: h
+			Assert.AreEqual( "h", Write( NE, SE ).Entry );
 			string[] words = new[] { NW, NE, SW, SE }.Select( c => _ew.WordAt( c ) ).ToArray();
 			Assert.AreEqual( "the", words[0] );
 			Assert.IsTrue( words.All( w => w.StartsWith( "th" ) ) );
