@@ -30,7 +30,8 @@ namespace EdgeWrite.Desktop
 		{
 			get
 			{
-				string folder = Environment.GetFolderPath( Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.Create );
+				string folder = Environment.GetFolderPath( Environment.SpecialFolder.ApplicationData );
+				Directory.CreateDirectory( folder ); // Mono does not create it for SpecialFolderOption.Create
 				return Path.Combine( folder, "EwDesktop.dat" );
 			}
 		}

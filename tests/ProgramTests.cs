@@ -144,10 +144,23 @@ namespace EdgeWrite.Desktop.Tests
 		}
 
 		[Test]
-		public void CharacterChartShowsTheWholeAlphabet()
+		public void DraggingMovesTheWindow()
 		{
-			Reach.Click( _ewf, "CharChart" );
+			Point grab = _ewf.PointToScreen( new Point( 30, 40 ) );
+			Reach.Call( _ewf, "EwForm_MouseDown", null, new MouseEventArgs( MouseButtons.Left, 1, 10, 10, 0 ) );
+			Reach.Call( _ewf, "EwForm_MouseMove", null, new MouseEventArgs( MouseButtons.Left, 0, 30, 40, 0 ) );
+			Reach.Call( _ewf, "EwForm_MouseUp", null, new MouseEventArgs( MouseButtons.Left, 1, 30, 40, 0 ) );
+			Assert.AreEqual( new Point( grab.X - 11, grab.Y - 11 ), _ewf.Location );
+		}
+
+		[Test]
+		public void ChartGestureReleasesAndShowsTheWholeAlphabet()
+		{
+			Reach.Call( _ewf, "CaptureMouse" );
+			Ew.Sequence = 16680; // NE SW SE NW
+			Reach.Call( _ewf, "OnTimer", null, EventArgs.Empty );
 			Reach.Pump();
+			Assert.IsFalse( Reach.Get<bool>( _ewf, "_captured" ) );
 			Form chart = Application.OpenForms.Cast<Form>().Single( f => f.Text == "Character Chart" );
 			int entries = Recognizer.Alphabet.Sum( t => t.Count );
 			Assert.AreEqual( 280, entries );
