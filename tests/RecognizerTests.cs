@@ -71,13 +71,15 @@ namespace EdgeWrite.Desktop.Tests
 			Assert.IsFalse( _ew.HasCorners );
 			Write( NW, SW, SE ); // l
 			Write( SW, SE );     // space
-			Write( NW, SE );     // tab: the focus leaves the text box
+			Write( SW, NE, SE );
+			Write( NW, SW, SE );
+			Write( SE, SW );     // word-backspace
 			Assert.AreEqual( "al ", _text.Text );
-			_text.Focus();
-			Reach.Pump( 3 );
 			EwResult backspace = Write( NE, NW );
 			Assert.AreEqual( EwResult.ResultType.Key, backspace.Type );
-			Assert.AreEqual( "al", _text.Text );
+			Write( NE, NW, NE ); // left
+			Write( NW, SW );     // i
+			Assert.AreEqual( "ail", _text.Text );
 		}
 
 		[Test]
