@@ -254,7 +254,6 @@ namespace EdgeWrite.Desktop
 		// Recognizer instance data
 		private RectangleR _plane;
 		private SizeF _percent;
-		private bool _square;            // corner regions take their share of the shorter side
 		private EwRegion _locked;        // regions not added twice in a row
 		private ulong _sequence;         // the stroke, newest corner in the low nibble
 		private PointF _lastPoint;
@@ -290,15 +289,13 @@ namespace EdgeWrite.Desktop
 		}
 
 		/// <summary>
-		/// The corner regions take percent of the plane's width and height in each corner.
+		/// The corner regions take percent of the plane's width and height in each corner; the
+		/// last argument is not used here.
 		/// </summary>
 		public void SetPercent( EwRegion regions, SizeF percent, bool square )
 		{
 			if( ( regions & EwRegion.Corner ) != 0 )
-			{
 				_percent = percent;
-				_square = square;
-			}
 		}
 
 		public void LockCorners( bool corners, bool center )
@@ -311,9 +308,8 @@ namespace EdgeWrite.Desktop
 		/// </summary>
 		public RectangleR GetDeflatedCorner( EwRegion corner )
 		{
-			float side = Math.Min( _plane.Width, _plane.Height );
-			float w = ( _square ? side : _plane.Width ) * _percent.Width;
-			float h = ( _square ? side : _plane.Height ) * _percent.Height;
+			float w = _plane.Width * _percent.Width;
+			float h = _plane.Height * _percent.Height;
 			float x = ( corner == EwRegion.SW || corner == EwRegion.NW ) ? _plane.X : _plane.Right - w;
 			float y = ( corner == EwRegion.NW || corner == EwRegion.NE ) ? _plane.Y : _plane.Bottom - h;
 			return new RectangleR( x, y, w, h ).Deflate( w / 4, h / 4 );
