@@ -1388,6 +1388,7 @@ namespace EdgeWrite.Desktop
         protected override void Dispose(bool disposing)
         {
             if(disposing) {
+                Systray.Visible = false; // else Mono removes the icon from its finalizer, after the display is gone
                 if(components != null) {
                     components.Dispose();
                 }

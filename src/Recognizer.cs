@@ -207,6 +207,7 @@ namespace EdgeWrite.Desktop
 			Add( EwMode.Punctuation, '}', 0x8241 );
 			Add( EwMode.Punctuation, '&', 0x48214, 0x41284, 0x21482, 0x28412 );
 			Add( EwMode.Punctuation, '@', 0x48124, 0x42184, 0x481248, 0x421841, 0x412481, 0x4124812 );
+			Add( EwMode.Punctuation, '#', 0x8142, 0x4141 );
 			Add( EwMode.Punctuation, '$', 0x4821 );
 			Add( EwMode.Punctuation, '%', 0x841, 0x8412 );
 			Add( EwMode.Punctuation, '^', 0x142, 0x182 );
@@ -554,11 +555,16 @@ namespace EdgeWrite.Desktop
 		}
 
 		/// <summary>
-		/// Forgets the word being written unless keepWord, and offers its completions anew.
+		/// Forgets the word being written, and the character an accent would go on, unless
+		/// keepWord; then offers its completions anew.
 		/// </summary>
 		public void ResetWordEngine( bool keepWord )
 		{
-			if( !keepWord ) _word = "";
+			if( !keepWord )
+			{
+				_word = "";
+				_lastProduced = '\0';
+			}
 			FollowWord( '\0' );
 		}
 

@@ -98,6 +98,7 @@ namespace EdgeWrite.Desktop.Tests
 			Reach.Click( _ewf, "Exit" );
 			Reach.Pump();
 			Assert.IsFalse( _main.Visible );
+			Assert.IsFalse( Reach.Get<NotifyIcon>( _ewf, "Systray" ).Visible );
 			Assert.IsTrue( File.Exists( MainForm.SettingsFile ) );
 
 			StartProgram();
@@ -163,7 +164,7 @@ namespace EdgeWrite.Desktop.Tests
 			Assert.IsFalse( Reach.Get<bool>( _ewf, "_captured" ) );
 			Form chart = Application.OpenForms.Cast<Form>().Single( f => f.Text == "Character Chart" );
 			int entries = Recognizer.Alphabet.Sum( t => t.Count );
-			Assert.AreEqual( 280, entries );
+			Assert.AreEqual( 282, entries );
 			Assert.Greater( ( (PictureBox)chart.Controls[0] ).Image.Height, entries / 6 * 30 );
 			chart.Close();
 		}

@@ -48,9 +48,18 @@ namespace EdgeWrite.Desktop.Tests
 
 		EwResult Write( params EwRegion[] corners )
 		{
+			return Write( true, corners );
+		}
+
+		/// <summary>
+		/// A stroke whose result lies outside ASCII is recognized without sending keys: Mono's
+		/// SendKeys mishandles such characters and can crash the process.
+		/// </summary>
+		EwResult Write( bool sendKeys, params EwRegion[] corners )
+		{
 			foreach( EwRegion corner in corners )
 				_ew.AddCorner( corner );
-			EwResult result = _ew.Recognize( true );
+			EwResult result = _ew.Recognize( sendKeys );
 			Reach.Pump( 3 );
 			return result;
 		}
@@ -116,11 +125,13 @@ namespace EdgeWrite.Desktop.Tests
 			Assert.AreEqual( EwMode.Normal, _ew.Mode );
 			Assert.IsFalse( Write( SE ).Produced ); // nothing in normal mode
 			Write( SE, NW );
-			Assert.AreEqual( "·", Write( SE ).Entry );
+			Assert.AreEqual( "·", Write( false, SE ).Entry );
 			Write( SW, NW );
 			Assert.IsFalse( Write( SE, SW ).Produced ); // cancel
 			Assert.AreEqual( EwMode.Normal, _ew.Mode );
 			Assert.IsFalse( Write( SE ).Produced );
+			Write( SW, NW );
+			Assert.AreEqual( "#", Write( NE, SW, NE, SW ).Entry ); // Mono's SendKeys types no '#'
 			Write( SW, NW );
 			Write( SW, NE );               // '/' only in punctuation mode
 			StringAssert.StartsWith( ".", _text.Text );
@@ -135,7 +146,8 @@ namespace EdgeWrite.Desktop.Tests
 		public void AccentsGoOnTheCharacterJustProducedWhereTheyCan()
 		{
 			Write( SW, NE, SE );           // a
-			EwResult grave = Write( NW, SE, NW );
+			_ew.Reset();                   // as replaying a slip does: the a stays
+			EwResult grave = Write( false, NW, SE, NW );
 			Assert.IsTrue( grave.Produced );
 			Assert.AreEqual( EwResult.ResultType.Accent, grave.Type );
 			Assert.AreEqual( "à", grave.Entry );
@@ -143,7 +155,11 @@ namespace EdgeWrite.Desktop.Tests
 			Assert.IsFalse( Write( NW, SE, NW ).Produced );
 			StringAssert.EndsWith( "l", _text.Text );
 			Write( NE, NW, SW, SE );       // c
-			Assert.AreEqual( "ç", Write( SW, SE, NW ).Entry );
+			Assert.AreEqual( "ç", Write( false, SW, SE, NW ).Entry );
+			Write( SW, NE, SE );
+			_ew.Reset();                   // as releasing the capture does
+			_ew.ResetWordEngine( false );
+			Assert.IsFalse( Write( false, NW, SE, NW ).Produced );
 
 			_ew.DisableAccents = true;
 			Write( SW, NE, SE );
