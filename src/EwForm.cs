@@ -368,7 +368,9 @@ namespace EdgeWrite.Desktop
             }
 
             // draw hot corner
-            e.Graphics.FillEllipse(new SolidBrush(BackColor), _center.X - HotCornerSize, _center.Y - HotCornerSize, HotCornerSize * 2, HotCornerSize * 2);
+            brush = new SolidBrush(BackColor);
+            e.Graphics.FillEllipse(brush, _center.X - HotCornerSize, _center.Y - HotCornerSize, HotCornerSize * 2, HotCornerSize * 2);
+            brush.Dispose();
             e.Graphics.DrawEllipse(Pens.Blue, _center.X - HotCornerSize, _center.Y - HotCornerSize, HotCornerSize * 2, HotCornerSize * 2);
 
             // draw mouse-reporting radius
@@ -1392,8 +1394,8 @@ namespace EdgeWrite.Desktop
                 if(components != null) {
                     components.Dispose();
                 }
-                // Hooks are removed and the clip and capture cleared so the mouse is freed if the
-                // form closes while captured.
+                // Hooks are removed, the clip and capture cleared, and the cursor and gain restored
+                // so the mouse is freed if the form closes while captured.
                 if(_mouse != null && _mouse.IsActive) _mouse.Uninstall();
                 if(_keyboard != null && _keyboard.IsActive) _keyboard.Uninstall();
                 if(_timer != null) {
@@ -1403,6 +1405,10 @@ namespace EdgeWrite.Desktop
                 if(_log.IsOpen) _log.Close();
                 if(_ew.Logger.IsOpen) _ew.Logger.Close();
                 if(_vcursor != null) _vcursor.Dispose();
+                if(_captured) {
+                    ShowCursorFn();
+                    ControlPanelEx.MouseGain = _gain; // restore original gain
+                }
                 Cursor.Clip = Rectangle.Empty;
                 Capture = false;
             }
