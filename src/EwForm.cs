@@ -348,15 +348,15 @@ namespace EdgeWrite.Desktop
 
             // draw axes through the middle
             if(_captured && _o.ShowAxes) {
-                double rot_ = GeotrigEx.Degrees2Radians(rotation);
+                double radians = GeotrigEx.Degrees2Radians(rotation);
                 PointF p0 = new PointF(_center.X - horiz * _o.Radius, _center.Y);
                 PointF p1 = new PointF(_center.X + horiz * _o.Radius, _center.Y);
                 PointF p2 = new PointF(_center.X, _center.Y - vert * _o.Radius);
                 PointF p3 = new PointF(_center.X, _center.Y + vert * _o.Radius);
-                p0 = (PointF)GeotrigEx.RotatePoint(p0, _center, rot_);
-                p1 = (PointF)GeotrigEx.RotatePoint(p1, _center, rot_);
-                p2 = (PointF)GeotrigEx.RotatePoint(p2, _center, rot_);
-                p3 = (PointF)GeotrigEx.RotatePoint(p3, _center, rot_);
+                p0 = (PointF)GeotrigEx.RotatePoint(p0, _center, radians);
+                p1 = (PointF)GeotrigEx.RotatePoint(p1, _center, radians);
+                p2 = (PointF)GeotrigEx.RotatePoint(p2, _center, radians);
+                p3 = (PointF)GeotrigEx.RotatePoint(p3, _center, radians);
                 e.Graphics.DrawLine(Pens.Red, p0, p1);
                 e.Graphics.DrawLine(Pens.Red, p2, p3);
                 Font font = new Font(FontFamily.GenericMonospace, 10);
@@ -986,9 +986,9 @@ namespace EdgeWrite.Desktop
                 }
 
                 // set recognizer sequence to best hypothesis
-                EwMode croaked = _ew.Mode;
+                EwMode mode = _ew.Mode;
                 _ew.Reset();
-                _ew.Mode = croaked;
+                _ew.Mode = mode;
                 // Nibbles were decoded newest first, so they are replayed from the end of the
                 // array to add corners oldest first; unused slots hold None and are skipped.
                 dcd = dcds.Length - 1;
