@@ -319,32 +319,32 @@ namespace EdgeWrite.Desktop
             // Each pie is centred on its diagonal: it starts (90 - Diagonals)/2 degrees into its
             // quadrant and spans Diagonals degrees, matching DetermineCorner's accepted range.
             e.Graphics.FillPie(brush,
-                (float)(_center.X - _o.Radius), (float)(_center.Y - _o.Radius), (float)(_o.Radius * 2), (float)(_o.Radius * 2),
-                rotation + 0.0f + (90 - _o.Diagonals) / 2, (float)_o.Diagonals);
+                (_center.X - _o.Radius), (_center.Y - _o.Radius), (_o.Radius * 2), (_o.Radius * 2),
+                rotation + 0.0f + (90 - _o.Diagonals) / 2, _o.Diagonals);
             e.Graphics.FillPie(brush,
-                (float)(_center.X - _o.Radius), (float)(_center.Y - _o.Radius), (float)(_o.Radius * 2), (float)(_o.Radius * 2),
-                rotation + 90.0f + (90 - _o.Diagonals) / 2, (float)_o.Diagonals);
+                (_center.X - _o.Radius), (_center.Y - _o.Radius), (_o.Radius * 2), (_o.Radius * 2),
+                rotation + 90.0f + (90 - _o.Diagonals) / 2, _o.Diagonals);
             e.Graphics.FillPie(brush,
-                (float)(_center.X - _o.Radius), (float)(_center.Y - _o.Radius), (float)(_o.Radius * 2), (float)(_o.Radius * 2),
-                rotation + 180.0f + (90 - _o.Diagonals) / 2, (float)_o.Diagonals);
+                (_center.X - _o.Radius), (_center.Y - _o.Radius), (_o.Radius * 2), (_o.Radius * 2),
+                rotation + 180.0f + (90 - _o.Diagonals) / 2, _o.Diagonals);
             e.Graphics.FillPie(brush,
-                (float)(_center.X - _o.Radius), (float)(_center.Y - _o.Radius), (float)(_o.Radius * 2), (float)(_o.Radius * 2),
-                rotation + 270.0f + (90 - _o.Diagonals) / 2, (float)_o.Diagonals);
+                (_center.X - _o.Radius), (_center.Y - _o.Radius), (_o.Radius * 2), (_o.Radius * 2),
+                rotation + 270.0f + (90 - _o.Diagonals) / 2, _o.Diagonals);
             brush.Dispose();
 
             // draw pies
             e.Graphics.DrawPie(Pens.Blue,
-                (float)(_center.X - _o.Radius), (float)(_center.Y - _o.Radius), (_o.Radius * 2), (_o.Radius * 2),
-                rotation + 0.0f + (90 - _o.Diagonals) / 2, (float)_o.Diagonals);
+                (_center.X - _o.Radius), (_center.Y - _o.Radius), (_o.Radius * 2), (_o.Radius * 2),
+                rotation + 0.0f + (90 - _o.Diagonals) / 2, _o.Diagonals);
             e.Graphics.DrawPie(Pens.Blue,
-                (float)(_center.X - _o.Radius), (float)(_center.Y - _o.Radius), (_o.Radius * 2), (_o.Radius * 2),
-                rotation + 90.0f + (90 - _o.Diagonals) / 2, (float)_o.Diagonals);
+                (_center.X - _o.Radius), (_center.Y - _o.Radius), (_o.Radius * 2), (_o.Radius * 2),
+                rotation + 90.0f + (90 - _o.Diagonals) / 2, _o.Diagonals);
             e.Graphics.DrawPie(Pens.Blue,
-                (float)(_center.X - _o.Radius), (float)(_center.Y - _o.Radius), (_o.Radius * 2), (_o.Radius * 2),
-                rotation + 180.0f + (90 - _o.Diagonals) / 2, (float)_o.Diagonals);
+                (_center.X - _o.Radius), (_center.Y - _o.Radius), (_o.Radius * 2), (_o.Radius * 2),
+                rotation + 180.0f + (90 - _o.Diagonals) / 2, _o.Diagonals);
             e.Graphics.DrawPie(Pens.Blue,
-                (float)(_center.X - _o.Radius), (float)(_center.Y - _o.Radius), (_o.Radius * 2), (_o.Radius * 2),
-                rotation + 270.0f + (90 - _o.Diagonals) / 2, (float)_o.Diagonals);
+                (_center.X - _o.Radius), (_center.Y - _o.Radius), (_o.Radius * 2), (_o.Radius * 2),
+                rotation + 270.0f + (90 - _o.Diagonals) / 2, _o.Diagonals);
 
             // draw axes through the middle
             if(_captured && _o.ShowAxes) {
@@ -353,10 +353,10 @@ namespace EdgeWrite.Desktop
                 PointF p1 = new PointF(_center.X + horiz * _o.Radius, _center.Y);
                 PointF p2 = new PointF(_center.X, _center.Y - vert * _o.Radius);
                 PointF p3 = new PointF(_center.X, _center.Y + vert * _o.Radius);
-                p0 = (PointF)GeotrigEx.RotatePoint(p0, _center, radians);
-                p1 = (PointF)GeotrigEx.RotatePoint(p1, _center, radians);
-                p2 = (PointF)GeotrigEx.RotatePoint(p2, _center, radians);
-                p3 = (PointF)GeotrigEx.RotatePoint(p3, _center, radians);
+                p0 = GeotrigEx.RotatePoint(p0, _center, radians);
+                p1 = GeotrigEx.RotatePoint(p1, _center, radians);
+                p2 = GeotrigEx.RotatePoint(p2, _center, radians);
+                p3 = GeotrigEx.RotatePoint(p3, _center, radians);
                 e.Graphics.DrawLine(Pens.Red, p0, p1);
                 e.Graphics.DrawLine(Pens.Red, p2, p3);
                 Font font = new Font(FontFamily.GenericMonospace, 10);
@@ -936,7 +936,7 @@ namespace EdgeWrite.Desktop
             }
             else {
                 // detect slips
-                bool slipDetected = DetectSlips(now, corner);
+                DetectSlips(now, corner);
 
                 if(_log.IsOpen) _log.AddCorner(corner, _avgTime.Average);
 
